@@ -1,0 +1,93 @@
+using System.Collections;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Chef : Upgradeable
+{
+	private void Start()
+	{
+		this.m_FishContainer = base.GetComponent<Container>();
+		if (this.m_Type == PlayerAssets.PROGRESS_FISH)
+		{
+			// A null target in CreateDelegate means OnReceive must be static.
+			this.m_Receiver = typeof(ReceiverProgressFish).GetMethod("OnReceive").CreateDelegate(typeof(Receiver), null) as Receiver;
+		}
+		else if (this.m_Type == PlayerAssets.FISH_ENERGY)
+		{
+			this.m_Receiver = typeof(ReceiverFishEnergy).GetMethod("OnReceive").CreateDelegate(typeof(Receiver), null) as Receiver;
+		}
+	}
+
+	private void Update()
+	{
+		if (!this.m_IsCooking && this.m_FishContainer.m_Count > 0)
+		{
+			// Set before branching so later frames skip until coCook finishes.
+			this.m_IsCooking = true;
+			// Delegates to the same static method compare equal, so this tests which receiver
+			// Start assigned.
+			if (this.m_Receiver == new Receiver(ReceiverFishEnergy.OnReceive))
+			{
+				if (PlayerAssets.Instance.IsResourceFull(PlayerAssets.FISH_ENERGY))
+				{
+					// When energy is full the flag is cleared, so the next frame retries.
+					this.m_IsCooking = false;
+					return;
+				}
+				PlayerAssets.Instance.AddEnergy(1);
+			}
+			else if (this.m_Receiver == new Receiver(ReceiverProgressFish.OnReceive))
+			{
+				if (this.m_Prefab != null)
+				{
+					this.m_Prefab.GetComponent<Image>().color = Color.white;
+					this.m_Prefab.SetActive(false);
+				}
+				DOTween.To(delegate(float x)
+				{
+					this.m_ProgressImage.fillAmount = x;
+				}, 0f, 1f, 0.5f);
+				base.Invoke("changeProgressColorAndVibrate", k.MoveTime + k.ProgressFeedbackTime);
+			}
+			// This also runs when neither receiver matched.
+			base.StartCoroutine(this.coCook());
+		}
+	}
+
+	private IEnumerator coCook()
+	{
+		yield return new WaitForSeconds(this.m_Speed);
+		this.m_IsCooking = false;
+		yield break;
+	}
+
+	public override void OnLevelUp()
+	{
+		base.OnLevelUp();
+		// Each level halves the wait, for example 4s, then 2s, then 1s.
+		this.m_Speed /= 2f;
+	}
+
+	public Chef()
+	{
+	}
+
+	public Animator m_Animator;
+
+	public Container m_FishContainer;
+
+	public Container m_SushiContainer;
+
+	public Receiver m_Receiver;
+
+	public PlayerAssets m_Type;
+
+	public float m_Speed;
+
+	private float tick;
+
+	private bool m_IsCooking;
+
+	public Image m_ProgressImage;
+}

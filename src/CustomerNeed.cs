@@ -1,0 +1,106 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds a guest's orders and draws them on the seat's order canvas.
+/// </summary>
+public class CustomerNeed : MonoBehaviour 
+{
+    public List<Order> m_OrderList = new List<Order>();
+    float tick = 1f;
+
+    public Text m_Text;
+    public Image m_IconImage;
+
+    void Start () 
+    {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () 
+    {
+		
+	}
+
+    /// <summary>
+    /// An empty order list counts as fulfilled.
+    /// </summary>
+    public bool IsFullfilled()
+    {
+        bool f = true;
+        foreach (var order in m_OrderList)
+        {
+            if (order.m_Quantity > 0)
+            {
+                f = false;
+                break;
+            }
+        }
+
+        return f;
+    }
+
+    public void Refresh()
+    {
+        // A Customer component is expected on the same object.
+        var seat = gameObject.GetComponent<Customer>().m_Seat;
+        if (seat != null)
+        {
+            Canvas cv = seat.m_OrderCanvas.GetComponent<Canvas>();
+
+            // The row is 90 units per order, so three orders make it 270 wide.
+            cv.transform.GetChild(1).gameObject.transform.GetChild(0).gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(90f * m_OrderList.Count, 90);
+
+            m_Text = cv.transform.GetChild(1).gameObject.transform.GetChild(0).gameObject.transform.GetChild(0).gameObject.GetComponent<Text>();
+            m_IconImage = cv.transform.GetChild(1).gameObject.transform.GetChild(0).gameObject.transform.GetChild(1).gameObject.GetComponent<Image>();
+
+            m_Text.GetComponent<Transform>().localPosition = new Vector3(0f, 50f, 0f);
+            m_IconImage.GetComponent<Transform>().localPosition = new Vector3(0f, -50f, 0f);
+
+            const float interval = 90f; 
+            // This centers the entries at 90-unit spacing; with 3 orders startPos is -90, and copy
+            // i lands at -90 + 90 * i.
+            float startPos = -((m_OrderList.Count - 1) * interval) * 0.5f;
+
+            // Copies start at 1 because the existing text and icon serve the first order.
+            for (int i = 1; i < m_OrderList.Count; i++)
+            {
+                Text ex_text = Instantiate(m_Text); 
+                Image ex_image = Instantiate(m_IconImage);
+
+                ex_text.transform.SetParent(m_Text.transform.parent);
+                ex_image.transform.SetParent(m_IconImage.transform.parent);
+
+                Vector2 newVec = new Vector2(startPos + interval * i, 0f);
+                ex_text.GetComponent<Transform>().localPosition = newVec + new Vector2(0f, 50f);
+                ex_image.GetComponent<Transform>().localPosition = newVec + new Vector2(0f, -50f);
+            }
+
+            for (int i = 0; i < m_OrderList.Count; i++)
+            {
+				var temp = cv.transform.GetChild(1).gameObject.transform.GetChild(0).gameObject.transform.GetChild(i);
+
+                Text text = temp.GetChild(0).gameObject.GetComponent<Text>();
+                text.GetComponent<Text>().text = "" + m_OrderList[i].m_Quantity;
+
+                Image image = temp.GetChild(1).gameObject.GetComponent<Image>();
+                Sprite spt = Game.instance.m_FoodSprites[(int)m_OrderList[i].m_Type];
+                image.sprite = spt;
+                // Scales the icon so its sprite width maps to 60 units; a sprite 2 units wide gets
+                // scale 30.
+                image.gameObject.transform.localScale = new Vector3(60f, 60f, 60f) / spt.bounds.size.x;
+            }
+
+
+            // The order panel hides once every quantity is 0 or below.
+            cv.transform.GetChild(1).gameObject.SetActive(!IsFullfilled());
+        }
+    }
+
+    public void AddOrder(Order order)
+    {
+        m_OrderList.Add(order);
+    }
+}

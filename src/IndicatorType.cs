@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// BOX is zero and so is the default value.
+/// </summary>
+public enum IndicatorType
+{
+    BOX,
+    ARROW
+}

@@ -1,0 +1,162 @@
+using UnityEngine;
+using UnityEngine.AI;
+
+public partial class Worker1 : MonoBehaviour
+{
+	// Fields
+	private NavMeshAgent m_Agent;
+	public Animator m_Animator;
+	private Worker1State m_State;
+	public Transform m_CollectFishPos;
+	public Transform m_Chef1Transform;
+	public Transform m_Chef2Transform;
+	private Worker m_Worker;
+	public Container m_Con1;
+	public Container m_Con2;
+	private Transform m_TargetTransform;
+	private Chef m_Chef;
+
+	// Methods
+
+	private void Start()
+	{
+		this.m_Con1.gameObject.SetActive(true);
+		this.m_Con2.gameObject.SetActive(true);
+		this.m_Agent = base.GetComponent<NavMeshAgent>();
+		// The agent starts disabled so that setting the transform position below is not overridden
+		// by the NavMeshAgent.
+		this.m_Agent.enabled = false;
+		base.transform.position = this.m_Chef1Transform.position;
+		this.m_Worker = base.GetComponent<Worker>();
+		this.m_State = Worker1State.CollectFish;
+		this.m_TargetTransform = this.m_Con1.m_Grill.transform;
+	}
+
+	private void OnEnable()
+	{
+		if (this.m_Chef1Transform != null)
+		{
+			base.StartCoroutine(this.coWaitBeforeStart());
+		}
+	}
+
+	private void Update()
+	{
+		// Animator speed is 0.4 at rest, and a velocity of 1.5 gives 1.0.
+		this.m_Animator.speed = (base.GetComponent<NavMeshAgent>().velocity.magnitude + 1f) / 2.5f;
+		if (this.m_State == Worker1State.CollectFish)
+		{
+			this.m_Chef.FireFull();
+			this.m_Agent.SetDestination(this.m_CollectFishPos.position);
+			this.StartDeliverFish();
+			this.PlayWalkAnim();
+			return;
+		}
+		// Arrival means within 0.5 units of the agent destination. The checks are sequential ifs,
+		// so one transition can trigger the next in the same frame.
+		if (this.m_State == Worker1State.WalkToChef1 && Vector3.Distance(base.transform.position, this.m_Agent.destination) <= 0.5f)
+		{
+			// If this chef has no stock or its container is full, the worker heads to the other
+			// chef. The two WalkTo states bounce between chefs.
+			if (!this.m_Chef1Transform.GetComponent<Container>().HaveStock() || this.m_Con1.IsFull())
+			{
+				this.m_State = Worker1State.WalkToChef2;
+				this.m_Agent.SetDestination(this.m_Chef2Transform.position);
+			}
+			else
+			{
+				this.m_Chef1Transform.GetComponent<Chef>().FireMineNow();
+				this.m_State = Worker1State.CollectFish;
+				this.PlayIdleAnim();
+			}
+		}
+		if (this.m_State == Worker1State.WalkToChef2 && Vector3.Distance(base.transform.position, this.m_Agent.destination) <= 0.5f)
+		{
+			if (!this.m_Chef2Transform.GetComponent<Container>().HaveStock() || this.m_Con2.IsFull())
+			{
+				this.m_State = Worker1State.WalkToChef1;
+				this.m_Agent.SetDestination(this.m_Chef1Transform.position);
+			}
+			else
+			{
+				this.m_Chef2Transform.GetComponent<Chef>().FireMineNow();
+				this.m_State = Worker1State.CollectFish;
+				this.PlayIdleAnim();
+			}
+		}
+		if (this.m_State == Worker1State.GotFish && Vector3.Distance(base.transform.position, this.m_TargetTransform.position) <= 0.5f)
+		{
+			Stackable stackable = this.m_Chef.PopBurger();
+			if (stackable != null)
+			{
+				this.m_Worker.AddStackable(stackable.gameObject);
+				// Scaled ×4 while carried. The ÷4 on delivery restores the size, so both factors
+				// have to stay equal.
+				stackable.transform.localScale *= 4f;
+				this.m_State = Worker1State.DeliveringFish;
+				this.StartDeliverFish();
+			}
+			else
+			{
+				// No burger available leaves the worker idle in WorkerStop.
+				this.m_State = Worker1State.WorkerStop;
+				this.PlayIdleAnim();
+			}
+		}
+		if (this.m_State == Worker1State.DeliveringFish && !this.m_Worker.IsStackEmpty() && Vector3.Distance(base.transform.position, this.m_TargetTransform.position) <= 0.5f)
+		{
+			GameObject gameObject = this.m_Worker.PopAsset().gameObject;
+			gameObject.transform.position = this.m_TargetTransform.position;
+			gameObject.transform.localScale /= 4f;
+			gameObject.AddComponent<FlyTo>();
+			gameObject.GetComponent<FlyTo>().Launch(this.m_Chef.FisPosition(gameObject.tag));
+		}
+		if (this.m_State == Worker1State.WorkerStop)
+		{
+			// Collecting resumes only once the stack is empty, and FireFree is called every frame
+			// while stopped.
+			if (this.m_Worker.IsStackEmpty())
+			{
+				this.m_Agent.SetDestination(this.m_CollectFishPos.position);
+				this.m_State = Worker1State.CollectFish;
+				this.PlayWalkAnim();
+			}
+			this.m_Chef.FireFree();
+		}
+	}
+
+	private void StartCollectFish()
+	{
+		// A full stack stops the worker instead of sending it to the target.
+		if (this.m_Worker.IsStackFull())
+		{
+			this.m_State = Worker1State.WorkerStop;
+			return;
+		}
+		this.m_Agent.SetDestination(this.m_TargetTransform.position);
+		this.m_State = Worker1State.GettingFish;
+		this.PlayWalkAnim();
+	}
+
+	private void StartDeliverFish()
+	{
+		if (this.m_Worker.IsStackEmpty())
+		{
+			this.m_State = Worker1State.WorkerStop;
+			return;
+		}
+		this.m_Agent.SetDestination(this.m_TargetTransform.position);
+		this.m_State = Worker1State.DeliveringFish;
+		this.PlayWalkAnim();
+	}
+
+	private void PlayWalkAnim()
+	{
+		this.m_Animator.SetBool("idleAnim", false);
+	}
+
+	private void PlayIdleAnim()
+	{
+		this.m_Animator.SetBool("idleAnim", true);
+	}
+}
