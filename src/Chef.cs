@@ -21,7 +21,7 @@ public class Chef : Upgradeable
 
 	private void Update()
 	{
-		if (!this.m_IsCooking && this.m_FishContainer.m_Count > 0)
+		if (!this.m_IsCooking && this.m_FishContainer.Count() > 0)
 		{
 			// Set before branching so later frames skip until coCook finishes.
 			this.m_IsCooking = true;
@@ -29,13 +29,13 @@ public class Chef : Upgradeable
 			// Start assigned.
 			if (this.m_Receiver == new Receiver(ReceiverFishEnergy.OnReceive))
 			{
-				if (PlayerAssets.Instance.IsResourceFull(PlayerAssets.FISH_ENERGY))
+				if (GameManager.Instance.m_Player.IsResourceFull(PlayerAssets.FISH_ENERGY))
 				{
 					// When energy is full the flag is cleared, so the next frame retries.
 					this.m_IsCooking = false;
 					return;
 				}
-				PlayerAssets.Instance.AddEnergy(1);
+				GameManager.Instance.m_Player.AddEnergy(1);
 			}
 			else if (this.m_Receiver == new Receiver(ReceiverProgressFish.OnReceive))
 			{
@@ -60,6 +60,56 @@ public class Chef : Upgradeable
 		yield return new WaitForSeconds(this.m_Speed);
 		this.m_IsCooking = false;
 		yield break;
+	}
+
+	private void changeProgressColorAndVibrate()
+	{
+		this.m_ProgressImage.color = Color.green;
+		Handheld.Vibrate();
+	}
+
+	/// <summary>
+	/// Where delivered items land: this chef's fish container.
+	/// </summary>
+	public Transform FisPosition(string tag)
+	{
+		return this.m_FishContainer.transform;
+	}
+
+	/// <summary>
+	/// The next cooked item for a worker, from the top of the sushi container, or null.
+	/// </summary>
+	public Stackable PopBurger()
+	{
+		GameObject box = this.m_SushiContainer.Pop();
+		return box != null ? box.GetComponent<Stackable>() : null;
+	}
+
+	/// <summary>
+	/// A worker may bring more while this chef holds from min to max items.
+	/// </summary>
+	public bool IsTimeToFire(int min, int max)
+	{
+		int count = this.m_FishContainer.Count();
+		return count >= min && count <= max;
+	}
+
+	// The grill fire: full while a worker goes to fetch, the worker's own once it comes to this
+	// chef, and free when the worker stops.
+	public void FireFull()
+	{
+		this.m_IsFireFull = true;
+	}
+
+	public void FireMineNow()
+	{
+		this.m_IsFireMine = true;
+	}
+
+	public void FireFree()
+	{
+		this.m_IsFireFull = false;
+		this.m_IsFireMine = false;
 	}
 
 	public override void OnLevelUp()
@@ -90,4 +140,12 @@ public class Chef : Upgradeable
 	private bool m_IsCooking;
 
 	public Image m_ProgressImage;
+
+	public GameObject m_Prefab;
+
+	public Vector3 m_AltPosition;
+
+	public bool m_IsFireFull;
+
+	public bool m_IsFireMine;
 }

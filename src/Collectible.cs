@@ -24,7 +24,7 @@ public class Collectible : MonoBehaviour
 			image.color = Color.white;
 			// Reparented under the fly zone with scale reset, so the shrink always starts from
 			// full size.
-			image.transform.parent = PlayerAssets.Instance.m_FlyZoneTrans;
+			image.transform.parent = GameManager.Instance.m_Player.m_FlyZoneTrans;
 			base.transform.localScale = Vector3.one;
 		}
 		MusicManager.Instance.Play("ClickFeedback", false);

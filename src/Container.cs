@@ -31,6 +31,11 @@ public class Container : MonoBehaviour
     public bool m_IsCollectable;
     public GameObject m_FullIcon;
 
+    // The grill that workers carry this container's items to, and the stock range a chef works in.
+    public Container m_Grill;
+    public int m_Min;
+    public int m_Max;
+
 	void Start () 
     {
         // Both grids share the same dimensions; the default 4 by 2 by 2 gives 16 slots.
@@ -44,16 +49,16 @@ public class Container : MonoBehaviour
 
     void Update() 
     {
-        if (m_Worker && !m_Worker.IsHolding())
+        if (m_Worker && !m_Worker.IsStackFull())
         {
             // A hand-off happens at most once every 0.06 seconds; tick counts down only on frames
             // where no hand-off is attempted.
             if (tick <= 0 && m_X >= 0)
             {
-                GameObject box = m_Map[m_X, 0, m_Y]; 
+                GameObject box = Pop(); 
                 if (box)
                 {
-                    m_Worker.StoreBox(box);
+                    m_Worker.AddStackable(box);
 
                     tick = 0.06f;
                 }
@@ -73,6 +78,7 @@ public class Container : MonoBehaviour
     public void AddBox(GameObject box, FlyingType fly, float time)
     {
         box.transform.DOKill();
+        Store(box);
         // This puts the box at the container's world position, expressed in the box parent's local
         // space, so the flight starts here.
         box.transform.localPosition = box.transform.parent.InverseTransformPoint(transform.position);
@@ -83,7 +89,7 @@ public class Container : MonoBehaviour
         int yy = m_Y;
         int zz = m_Z;
 
-        if (fly == FlyingType.DOTween2)
+        if (fly == FlyingType.STRAIGHT)
         {
             Sequence seq = DOTween.Sequence();
 
@@ -94,7 +100,7 @@ public class Container : MonoBehaviour
                 }); 
         }
         else
-        if (fly == FlyingType.DOTween1)
+        if (fly == FlyingType.FLYING)
         {
             // The lift takes 30 percent of the time and the jump 70 percent; with time 1 that is
             // 0.3 and 0.7 seconds.
@@ -122,6 +128,7 @@ public class Container : MonoBehaviour
 
     public void AddBoxNoAnim(GameObject box)
     {
+        Store(box);
         box.transform.localPosition = this.GetBoxPosition(m_X, m_Y, m_Z);
         box.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
     }
@@ -144,7 +151,7 @@ public class Container : MonoBehaviour
 
     public bool HasFreeSlot()
     {
-		return m_State [m_X, 0, m_Y] == 0;
+		return !IsFull();
     }
 
     public bool IsFull()
@@ -155,8 +162,13 @@ public class Container : MonoBehaviour
 
 	public bool IsEmpty()
     {
+		// The slot (m_X, m_Y, m_Z) holds the top box, so it is empty only when nothing is stored.
+		return m_State [m_X, m_Y, m_Z] == 0;
+    }
 
-		return m_State [m_X, 0, m_Y] == 0;
+    public bool HaveStock()
+    {
+        return !IsEmpty();
     }
 
     public int Count()
@@ -169,7 +181,7 @@ public class Container : MonoBehaviour
             {
                 for (int z = 0; z < m_Height; z++)
                 {
-                    if (m_State[x, z, y] != 0)
+                    if (m_State[x, y, z] != 0)
                     {
                         count++;
                     }
@@ -180,10 +192,43 @@ public class Container : MonoBehaviour
         return count;
     }
 
+    /// <summary>
+    /// Takes the top box out of the grid, or returns null when it is empty.
+    /// </summary>
     public GameObject Pop()
     {
-		GameObject box = m_Map [m_X, 0, m_Y];
+		GameObject box = m_Map [m_X, m_Y, m_Z];
+        m_Map[m_X, m_Y, m_Z] = null;
+        m_State[m_X, m_Y, m_Z] = 0;
+        if (m_X + m_Y + m_Z > 0)
+        {
+            Step(-1);
+        }
+        RefreshAlertIcon();
         return box;
+    }
+
+    /// <summary>
+    /// Puts a box in the slot above the top one, filling along x, then y, then up a layer.
+    /// </summary>
+    void Store(GameObject box)
+    {
+        if (m_State[m_X, m_Y, m_Z] != 0)
+        {
+            Step(1);
+        }
+        box.transform.parent = transform;
+        m_Map[m_X, m_Y, m_Z] = box;
+        m_State[m_X, m_Y, m_Z] = 1;
+        RefreshAlertIcon();
+    }
+
+    void Step(int slots)
+    {
+        int i = m_X + m_Width * (m_Y + m_Depth * m_Z) + slots;
+        m_X = i % m_Width;
+        m_Y = i / m_Width % m_Depth;
+        m_Z = i / (m_Width * m_Depth);
     }
 
     private void RefreshAlertIcon()

@@ -97,7 +97,7 @@ public class Customer : MonoBehaviour {
                                 this.LateTimeCall(
                                     1f, () => 
                                 {
-                                    SushiSlot slot = Game.instance.GetFullDrinkStation();
+                                    SushiSlot slot = GameManager.Instance.GetFullDrinkStation();
                                     if (slot)
                                     {
                                         GameObject desSushi = slot.FindTopWrapSushi();
@@ -232,7 +232,7 @@ public class Customer : MonoBehaviour {
         m_Agent.angularSpeed = 350f;
 
         m_Obstacle.enabled = false;
-        m_Agent.SetDestination(Game.instance.m_DoorExit.position);
+        m_Agent.SetDestination(GameManager.Instance.m_DoorExit.position);
 
         // Moving the state off Leaving makes Update call Leave only once.
         m_State = CustomerState.Eating;
@@ -241,7 +241,7 @@ public class Customer : MonoBehaviour {
         m_Seat.m_IsOccupied = false;
         m_Seat.popOrderFoodUI();
 
-        transform.DOLookAt(Game.instance.m_DoorExit.position, 0.5f);
+        transform.DOLookAt(GameManager.Instance.m_DoorExit.position, 0.5f);
     }
 
     void RandomAppearance()
@@ -265,6 +265,7 @@ public class Customer : MonoBehaviour {
         m_Agent.angularSpeed = 120f;
 
         m_State = CustomerState.GoingToSeatAndOrdering;
+        m_Seat = seat;
         m_Agent.SetDestination(seat.transform.position);
     }
 
@@ -288,8 +289,8 @@ public class Customer : MonoBehaviour {
             Order tempOrder = new Order();
 
             //set food type
-            var cate = Game.instance.m_AvailableSushiIndex;
-            int t = Game.instance.m_AvailableSushiIndex[Random.Range(0, cate.Count)];
+            var cate = GameManager.Instance.m_AvailableSushiIndex;
+            int t = GameManager.Instance.m_AvailableSushiIndex[Random.Range(0, cate.Count)];
 
 			// The numeric string parses to the PlayerAssets value with that number.
 			PlayerAssets pla = (PlayerAssets)Enum.Parse(typeof(PlayerAssets), t.ToString());
@@ -306,7 +307,7 @@ public class Customer : MonoBehaviour {
                 // The first two orders add quantity times price, and the third adds a flat 1
                 // whatever its quantity. For example, 3 at price 5 plus 2 at price 4 gives 15 + 8
                 // + 1 = 24.
-                m_MoneyToPay += q * Game.instance.GetSushiPrice(pla);
+                m_MoneyToPay += q * GameManager.Instance.GetSushiPrice(pla);
             }
             else
             {
@@ -316,6 +317,8 @@ public class Customer : MonoBehaviour {
 
             m_CustomerNeed.AddOrder(tempOrder);
         }
+
+        m_CustomerNeed.Refresh();
     }
 
     /// <summary>

@@ -78,15 +78,16 @@ public class CustomerNeed : MonoBehaviour
                 ex_image.GetComponent<Transform>().localPosition = newVec + new Vector2(0f, -50f);
             }
 
+            // The row holds each order's text and icon in turn: order i's text at 2i, its icon at 2i + 1.
             for (int i = 0; i < m_OrderList.Count; i++)
             {
-				var temp = cv.transform.GetChild(1).gameObject.transform.GetChild(0).gameObject.transform.GetChild(i);
+				var temp = cv.transform.GetChild(1).gameObject.transform.GetChild(0).gameObject.transform;
 
-                Text text = temp.GetChild(0).gameObject.GetComponent<Text>();
+                Text text = temp.GetChild(2 * i).gameObject.GetComponent<Text>();
                 text.GetComponent<Text>().text = "" + m_OrderList[i].m_Quantity;
 
-                Image image = temp.GetChild(1).gameObject.GetComponent<Image>();
-                Sprite spt = Game.instance.m_FoodSprites[(int)m_OrderList[i].m_Type];
+                Image image = temp.GetChild(2 * i + 1).gameObject.GetComponent<Image>();
+                Sprite spt = GameManager.Instance.m_AssetsIconSprite[(int)m_OrderList[i].m_Type];
                 image.sprite = spt;
                 // Scales the icon so its sprite width maps to 60 units; a sprite 2 units wide gets
                 // scale 30.

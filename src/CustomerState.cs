@@ -7,8 +7,8 @@ using UnityEngine.UI;
 public enum CustomerState
 {
     IDLE,
-    GOING_TO_SEAT,
+    GoingToSeatAndOrdering,
     WAITING_FOOD,
-    EATING,
-    LEAVING
+    Eating,
+    Leaving
 }

@@ -8,6 +8,7 @@ using UnityEngine.Events;
 public class EventManager : MonoBehaviour 
 {
     private Dictionary<string, UnityEvent> eventDictionary; 
+    private Dictionary<string, object> argEventDictionary;
 
     private static EventManager eventManager;
 
@@ -43,6 +44,10 @@ public class EventManager : MonoBehaviour
         {
             eventDictionary = new Dictionary<string, UnityEvent> (); 
         }
+        if (argEventDictionary == null)
+        {
+            argEventDictionary = new Dictionary<string, object> ();
+        }
     }
     public static void StartListening (string eventName, UnityAction listener)
     {
@@ -69,6 +74,33 @@ public class EventManager : MonoBehaviour
         {
             thisEvent.RemoveListener (listener); 
         } 
+    }
+    public static void StartListening (string eventName, UnityAction<EventUnlocked> listener)
+    {
+        Listen(eventName, listener);
+    }
+    public static void StartListening (string eventName, UnityAction<EventUpgrade> listener)
+    {
+        Listen(eventName, listener);
+    }
+    static void Listen<T> (string eventName, UnityAction<T> listener)
+    {
+        object thisEvent = null;
+        // Events with an argument have their own dictionary, one UnityEvent<T> per name.
+        if (!instance.argEventDictionary.TryGetValue(eventName, out thisEvent))
+        {
+            thisEvent = new UnityEvent<T> ();
+            instance.argEventDictionary.Add (eventName, thisEvent);
+        }
+        ((UnityEvent<T>)thisEvent).AddListener (listener);
+    }
+    public static void TriggerEvent<T> (string eventName, T arg)
+    {
+        object thisEvent = null;
+        if (instance.argEventDictionary.TryGetValue (eventName, out thisEvent))
+        {
+            ((UnityEvent<T>)thisEvent).Invoke (arg);
+        }
     }
     public static void TriggerEvent (string eventName)
     {

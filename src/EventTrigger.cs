@@ -1,31 +1,32 @@
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
 /// <summary>
-/// Values 0 to 7 line up with EventUpgrade; only this enum has SEAT.
+/// Raised by a LockedSpot when it unlocks. item names what was unlocked ("woker", "sushi",
+/// "SushiTableUnlocked") and item_id which one of them, as integer text.
 /// </summary>
-public enum EventUnlocked
+[Serializable]
+public class EventUnlocked
 {
-    FISHER1,
-    FISHER2,
-    FISHER3,
-    CHEF1,
-    CHEF2,
-    SUSHITABLE,
-    WORKER1,
-    WORKER2,
-    SEAT
+    public const string EVENT_NAME = "EventUnlocked";
+    public string item;
+    public string item_id;
 }
 
-public enum EventUpgrade
+/// <summary>
+/// Raised by an UpgradeSpot when it unlocks; item_id is the index of the upgraded chef.
+/// </summary>
+[Serializable]
+public class EventUpgrade
 {
-    FISHER1,
-    FISHER2,
-    FISHER3,
-    CHEF1,
-    CHEF2,
-    SUSHITABLE,
-    WORKER1,
-    WORKER2
+    public const string EVENT_NAME = "EventUpgrade";
+    public string item;
+    public string item_id;
+
+    public void Perform()
+    {
+        EventManager.TriggerEvent(EVENT_NAME, this);
+    }
 }

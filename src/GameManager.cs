@@ -10,6 +10,8 @@ public class GameManager : Singleton<GameManager> {
     #region FIELDS
 
     public Player m_Player;
+    public MainUI m_MainUI;
+    public PlayerModel m_PlayerModel = new PlayerModel();
     public GameObject m_FishBoxPrefab;
     public GameObject m_Sushi1Prefab;
     public GameObject m_Sushi2Prefab;
@@ -24,6 +26,11 @@ public class GameManager : Singleton<GameManager> {
     public bool m_SushiTableUnlocked;
     public SushiTable m_SushiTable;
     public CustomerManager m_CustomerManager;
+    public Seat[] m_Seats;
+    public Transform m_DoorExit;
+    // PlayerAssets numbers that guests may order, and the price of each PlayerAssets kind.
+    public List<int> m_AvailableSushiIndex = new List<int>();
+    public int[] m_SushiPrice;
 
     // Lock spot
     public GameObject[] m_SeatLockedSpot;
@@ -76,11 +83,18 @@ public class GameManager : Singleton<GameManager> {
     // CHECK IF CAN SEAT
     public bool HasAnySeatAvailable()
     {
-        return false;
+        return GetFreeSeat() != null;
     }
 
     public Seat GetFreeSeat()
     {
+        foreach (Seat seat in m_Seats)
+        {
+            if (!seat.m_IsOccupied && seat.gameObject.activeInHierarchy)
+            {
+                return seat;
+            }
+        }
         return null;
     }
 
@@ -119,7 +133,7 @@ public class GameManager : Singleton<GameManager> {
             m_FxUpgrade.transform.position = new Vector3(0, 0.95f, 0);
             m_FxUpgrade.SetActive(true);
             m_FxUpgrade.GetComponent<ParticleSystem>().Play();
-            Destroy(m_FxUpgrade, 3f);
+            EventManager.TriggerEvent(ev.item);
         }
         else if (ev.item.IndexOf("sushi") >= 0)
         {
@@ -132,16 +146,51 @@ public class GameManager : Singleton<GameManager> {
             }
         }
 
-        // Every unlock plays the effect at the same world point, whatever was unlocked. Destroy
-        // removes the object 3 seconds later.
+        // Every unlock plays the effect at the same world point, whatever was unlocked.
         m_FxUpgrade.transform.position = new Vector3(0, 0.95f, 0);
         m_FxUpgrade.SetActive(true);
         m_FxUpgrade.GetComponent<ParticleSystem>().Play();
-        Destroy(m_FxUpgrade, 3f);
     }
 
     public void OnUpgrade(EventUpgrade ev)
     {
+        m_Chef[int.Parse(ev.item_id)].OnLevelUp();
+    }
+
+    /// <summary>
+    /// A quest's objective is done once the player model has moved past that quest.
+    /// </summary>
+    public static bool IsObjectiveDone(int quest, int chef)
+    {
+        return Instance.m_PlayerModel.currentLevel > quest;
+    }
+
+    public static Chef GetMyChef()
+    {
+        return Instance.m_Chef[0];
+    }
+
+    public int GetSushiPrice(PlayerAssets type)
+    {
+        return m_SushiPrice[(int)type];
+    }
+
+    /// <summary>
+    /// The first drink station of the unlocked sushi table that still shows a wrapped sushi.
+    /// </summary>
+    public SushiSlot GetFullDrinkStation()
+    {
+        if (m_SushiTableUnlocked)
+        {
+            foreach (SushiSlot slot in m_SushiTable.m_DrinkStations)
+            {
+                if (slot.FindTopWrapSushi() != null)
+                {
+                    return slot;
+                }
+            }
+        }
+        return null;
     }
 
     public int GetNumberOfSushiType()

@@ -60,15 +60,15 @@ public class LockedSpot : MonoBehaviour {
         {
             if(!m_IsUnlocked)
             {
-                if (GameDatabase.Instance.m_GameManager.m_Player.m_Money >= m_Requirement.money)
+                if (GameManager.Instance.m_Player.m_Money >= m_Requirement.money)
                 {
                     if(m_PlayerPosition != null)
                     {
-                        GameDatabase.Instance.m_GameManager.m_Player.transform.position = m_PlayerPosition.position;
+                        GameManager.Instance.m_Player.transform.position = m_PlayerPosition.position;
                     }
 
-                    GameDatabase.Instance.m_GameManager.m_Player.m_Money -= m_Requirement.money;
-                    GameDatabase.Instance.m_MainUI.refreshMoneyText();
+                    GameManager.Instance.m_Player.m_Money -= m_Requirement.money;
+                    GameManager.Instance.m_MainUI.refreshMoneyText();
 
                     Vector3 oldPos = m_Button.position;
                     // The button sinks to y 0 and 0.3 back along z over 0.3 s. Unlock runs only

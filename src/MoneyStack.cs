@@ -17,7 +17,7 @@ public class MoneyStack : MonoBehaviour {
 
     public void AddMoney()
     {
-        GameObject money = Instantiate(GameDatabase.Instance.m_GameManager.m_MoneyPrefab, transform);
+        GameObject money = Instantiate(GameManager.Instance.m_MoneyPrefab, transform);
         // Each note sits 0.1 above the previous one, so the fourth note (m_Money 3) is at y 0.3.
         money.transform.localPosition = new Vector3(0, m_Money * 0.1f, 0);
         m_MoneyList.Add(money);
@@ -34,7 +34,7 @@ public class MoneyStack : MonoBehaviour {
 
     IEnumerator coCollected()
     {
-        Player player = GameDatabase.Instance.m_GameManager.m_Player;
+        Player player = GameManager.Instance.m_Player;
         LeanTweenType easeType = LeanTweenType.easeInQuad;
 
         // A snapshot is taken and the list cleared, so notes added during collection wait for the

@@ -35,7 +35,7 @@ public class OffscreenIndicator : MonoBehaviour
         {
             // Target is NOT on Screen
             m_Arrow.gameObject.SetActive(true);
-            GetArrowIndicatorPositionAndAngle(screenPosition, 0, screenCentre, screenBounds);
+            m_Arrow.position = GetArrowIndicatorPositionAndAngle(screenPosition, 0, screenCentre, screenBounds);
         }
     }
 
@@ -59,7 +59,7 @@ public class OffscreenIndicator : MonoBehaviour
         return screenPosition.z > 0 && screenPosition.x > 0 && screenPosition.x < Screen.width && screenPosition.y > 0 && screenPosition.y < Screen.height;
     }
 
-    public static void GetArrowIndicatorPositionAndAngle(Vector3 screenPosition, float angle, Vector3 screenCentre, Vector3 screenBounds)
+    public static Vector3 GetArrowIndicatorPositionAndAngle(Vector3 screenPosition, float angle, Vector3 screenCentre, Vector3 screenBounds)
     {
         // A point behind the camera projects mirrored, and negating it puts the arrow on the
         // correct side.
@@ -88,7 +88,7 @@ public class OffscreenIndicator : MonoBehaviour
         screenPos.x = Mathf.Clamp(screenPos.x, 50, Screen.width - 50);
         screenPos.y = Mathf.Clamp(screenPos.y, 50, Screen.height - 50);
 
-        return;
+        return screenPos;
     }
 
 

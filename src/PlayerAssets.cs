@@ -9,5 +9,7 @@ public enum PlayerAssets
     MONEY,
     FISH,
     SUSHI1,
-    SUSHI2
+    SUSHI2,
+    PROGRESS_FISH,
+    FISH_ENERGY
 }

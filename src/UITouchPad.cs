@@ -35,12 +35,10 @@ public class UITouchPad : MonoBehaviour
 					break;
 				}
 				
-				if (touch.position.x <= this.m_TouchStart.x)
-				{
-					this.m_TouchStart = touch.position;
-					this.m_IsTouching = true;
-					continue;
-				}
+				// The first touch anywhere sets the anchor and shows the pad there.
+				this.m_TouchStart = touch.position;
+				this.m_IsTouching = true;
+				this.SHow();
 			}
 		}
 		else if (this.m_IsTouching)
@@ -55,10 +53,7 @@ public class UITouchPad : MonoBehaviour
 			Vector3 thumbPosition = Vector3.zero;
 			foreach (Touch touch2 in Input.touches)
 			{
-				if (touch2.position.x <= this.m_TouchStart.x)
-				{
-					thumbPosition = touch2.position;
-				}
+				thumbPosition = touch2.position;
 			}
 			if (!this.m_IsAiming)
 			{

@@ -15,6 +15,7 @@ public class UpgradeSpot : MonoBehaviour
 
 	private void Start()
 	{
+		this.m_OriginalPos = this.m_Button.localPosition;
 		if (this.m_Requirement.m_Amount > +0 && !GameManager.IsObjectiveDone(this.m_Requirement.m_Quest, this.m_Requirement.m_Chef))
 		{
 			this.m_IsUnlocked = false;

@@ -110,6 +110,8 @@ public partial class Worker1 : MonoBehaviour
 			gameObject.transform.localScale /= 4f;
 			gameObject.AddComponent<FlyTo>();
 			gameObject.GetComponent<FlyTo>().Launch(this.m_Chef.FisPosition(gameObject.tag));
+			// The last item delivered sends the worker back for more.
+			this.StartDeliverFish();
 		}
 		if (this.m_State == Worker1State.WorkerStop)
 		{

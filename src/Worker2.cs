@@ -117,6 +117,8 @@ public partial class Worker2 : MonoBehaviour
 			gameObject.AddComponent<FlyTo>();
 			// Every delivered item flies to the ALGA_TAG position, whatever its own tag.
 			gameObject.GetComponent<FlyTo>().Launch(this.m_Chef.FisPosition(GameRes.ALGA_TAG));
+			// The last item delivered sends the worker back for more.
+			this.StartDeliverFish();
 		}
 		if (this.m_State == Worker2State.WorkerStop)
 		{

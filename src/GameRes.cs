@@ -1,0 +1,4 @@
+public static class GameRes
+{
+    public const string ALGA_TAG = "Alga";
+}

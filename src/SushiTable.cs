@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SushiTable : MonoBehaviour
+{
+    public SushiSlot[] m_DrinkStations;
+}
