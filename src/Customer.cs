@@ -177,6 +177,9 @@ public class Customer : MonoBehaviour {
             yield return 1;
         }
 
+        // The first sequence has run its course by now and takes no more steps: a new one eats the
+        // sushi.
+        seq = DOTween.Sequence();
         seq.Append(
             sushi.GetComponent<Transform>().DOScale(0f, 0.3f)
         );

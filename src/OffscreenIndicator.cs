@@ -81,7 +81,9 @@ public class OffscreenIndicator : MonoBehaviour
 
         float distance = Mathf.Min(x, y);
 
-        var tempScreenPosition = screenCentre + new Vector3((Mathf.Sin(screenPositionAngle - ((360 - angle) * Mathf.Deg2Rad)) * distance), Mathf.Cos(screenPositionAngle - ((360 - angle) * Mathf.Deg2Rad)) * distance, 0);
+        // The angle is measured from straight up, so x takes minus its sine: a target to the right
+        // puts the arrow on the right edge.
+        var tempScreenPosition = screenCentre + new Vector3(-(Mathf.Sin(screenPositionAngle - ((360 - angle) * Mathf.Deg2Rad)) * distance), Mathf.Cos(screenPositionAngle - ((360 - angle) * Mathf.Deg2Rad)) * distance, 0);
         Vector3 screenPos = new Vector3(tempScreenPosition.x, tempScreenPosition.y, 0);
 
         // Keeps the point at least 50 pixels inside every screen edge.

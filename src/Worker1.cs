@@ -123,6 +123,11 @@ public partial class Worker1 : MonoBehaviour
 				this.m_State = Worker1State.CollectFish;
 				this.PlayWalkAnim();
 			}
+			else
+			{
+				// Items taken in while stopped are delivered.
+				this.StartDeliverFish();
+			}
 			this.m_Chef.FireFree();
 		}
 	}

@@ -130,6 +130,11 @@ public partial class Worker2 : MonoBehaviour
 				this.m_State = Worker2State.CollectSushi;
 				this.PlayWalkAnim();
 			}
+			else
+			{
+				// Items taken in while stopped are delivered.
+				this.StartDeliverFish();
+			}
 			this.m_Chef.FireFree();
 		}
 	}

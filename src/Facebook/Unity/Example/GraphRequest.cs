@@ -21,7 +21,16 @@ namespace Facebook.Unity.Example
             this.GroupButton(delegate
             {
                 this.apiQuery = this.TextField("Query", this.apiQuery);
+                if (this.Button("Call Graph API"))
+                {
+                    FB.API(this.apiQuery, HttpMethod.GET, this.HandleResult);
+                }
             });
+
+            if (this.Button("Get Profile Photo"))
+            {
+                FB.API("/me/picture", HttpMethod.GET, this.ProfilePhotoCallback);
+            }
 
             this.profilePic = this.ImageField("Profile Pic", this.profilePic);
             this.PushScreenshotButton("Screenshot");
