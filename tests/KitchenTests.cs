@@ -129,16 +129,15 @@ public class KitchenTests : SceneTest
             kind.GetField(field).SetValue(part, value);
         Play();
         bool inside = false;
-        for (int i = 0; i < 200; i++)
+        for (int i = 0; i < 300; i++)
         {
             Host.Run(0.1f);
             Vector3 d = worker.transform.position - gm.m_FishContainer.transform.position;
             if (inside != d.magnitude < 1f) gm.m_FishContainer.GetType().GetMethod(inside ? "OnTriggerExit" : "OnTriggerEnter").Invoke(gm.m_FishContainer, new object[] { worker.GetComponent<Collider>() });
             inside = d.magnitude < 1f;
         }
-        int taken = 16 - gm.m_FishContainer.Count();
-        Assert.InRange(taken, 8, 16);
-        Assert.Equal(taken, chefs[chefIndex].GetComponent<Container>().Count());
+        Assert.True(gm.m_FishContainer.IsEmpty());
+        Assert.Equal(16, chefs[chefIndex].GetComponent<Container>().Count());
         Assert.True(worker.IsStackEmpty());
     }
 }
