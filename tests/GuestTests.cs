@@ -42,15 +42,22 @@ public class GuestTests : SceneTest
     public void AGuestSitsOrdersLeavesAndTheNextOneComes()
     {
         var gm = Restaurant();
+        gm.m_SushiTableUnlocked = true;
+        gm.m_SushiTable = Add<SushiTable>(null, 3, 2);
+        gm.m_SushiTable.m_DrinkStations = new[] { Add<SushiSlot>(gm.m_SushiTable.transform) };
+        GameObject sushi = Make("WrappedSushi", gm.m_SushiTable.m_DrinkStations[0].transform);
         Play(4.5f);
         Customer guest = Guests().Single();
         Assert.True(seat.m_IsOccupied);
         Assert.True(guest.m_Animator.GetBool(CustomerAnimation.isSitting));
         Transform panel = seat.m_OrderCanvas.transform.GetChild(1);
-        var quantities = Enumerable.Range(0, 3).Select(i => panel.GetChild(0).GetChild(2 * i).GetComponent<Text>().text);
-        Assert.Equal(guest.m_CustomerNeed.m_OrderList.Select(o => "" + o.m_Quantity), quantities);
+        Transform row = panel.GetChild(0);
+        var shown = Enumerable.Range(0, 3).Select(i => row.GetChild(2 * i).GetComponent<Text>().text + " x " + System.Array.IndexOf(gm.m_AssetsIconSprite, row.GetChild(2 * i + 1).GetComponent<Image>().sprite));
+        Assert.Equal(guest.m_CustomerNeed.m_OrderList.Select(o => o.m_Quantity + " x " + (int)o.m_Type), shown);
         Assert.True(panel.gameObject.activeSelf);
         Host.Run(19f);
+        Assert.False(sushi.activeSelf);
+        Assert.Null(gm.GetFullDrinkStation());
         Assert.False(panel.gameObject.activeSelf);
         Assert.Equal(gm.m_DoorExit.position, guest.GetComponent<NavMeshAgent>().destination);
         Assert.Equal(2, Guests().Length);
