@@ -90,7 +90,7 @@ public class GameManager : Singleton<GameManager> {
     {
         foreach (Seat seat in m_Seats)
         {
-            if (!seat.m_IsOccupied && seat.gameObject.activeInHierarchy)
+            if (!seat.m_IsOccupied)
             {
                 return seat;
             }

@@ -11,7 +11,7 @@ namespace UnityEngine
 
     public enum KeyCode { E, Q, LeftShift, LeftControl }
 
-    public enum WrapMode { Once, Loop, PingPong }
+    public enum WrapMode { Default, Once, PingPong }
 
     public enum TextureFormat { RGB24 }
 
