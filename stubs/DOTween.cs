@@ -143,14 +143,9 @@ namespace DG.Tweening
     public static class ShortcutExtensions
     {
         static Vector3 Mix(Vector3 a, Vector3 b, float k) => a + (b - a) * k;
-        static Vector3 Snap(Vector3 v) => new Vector3(MathF.Round(v.x), MathF.Round(v.y), MathF.Round(v.z));
 
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) =>
-            new Tweener(t, duration, () =>
-            {
-                Vector3 a = t.position;
-                return k => t.position = snapping ? Snap(Mix(a, endValue, k)) : Mix(a, endValue, k);
-            });
+            new Tweener(t, duration, () => { Vector3 a = t.position; return k => t.position = Mix(a, endValue, k); });
 
         public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration) =>
             new Tweener(t, duration, () => { Vector3 a = t.localPosition; return k => t.localPosition = Mix(a, endValue, k); });
