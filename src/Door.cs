@@ -35,7 +35,8 @@ public class Door : MonoBehaviour {
     {
         if (m_IsPlayerOn)
         {
-            if (!m_IsOpen)
+            // A door that was closing when the player came back opens again from where it stands.
+            if (!m_IsOpen || Quaternion.Angle(DLeft.transform.rotation, rotOpenA) > 1f)
             {
                 // Lerping from the current rotation by 10 * deltaTime eases out; at 60 fps each
                 // frame covers about a sixth of the remaining angle.
@@ -52,7 +53,8 @@ public class Door : MonoBehaviour {
         }
         else
         {
-            if (m_IsOpen)
+            // A door left before it opened fully closes from where it stands.
+            if (m_IsOpen || Quaternion.Angle(DLeft.transform.rotation, rotCloseA) > 1f)
             {
                 DLeft.transform.rotation = Quaternion.Lerp(DLeft.transform.rotation, rotCloseA, 10f * Time.deltaTime);
                 DRight.transform.rotation = Quaternion.Lerp(DRight.transform.rotation, rotCloseB, 10f * Time.deltaTime);

@@ -24,6 +24,19 @@ public class SceneHelperTests : SceneTest
         door.OnTriggerExit(PlayerBody(gm));
         Host.Run(1f);
         Assert.InRange(Quaternion.Angle(door.DLeft.transform.rotation, Quaternion.Euler(0f, 90f, 0f)), 0f, 1f);
+        // Leaving before the door is fully open closes it, and coming back while it closes opens it.
+        door.OnTriggerEnter(PlayerBody(gm));
+        Host.Run(0.05f);
+        door.OnTriggerExit(PlayerBody(gm));
+        Host.Run(1f);
+        Assert.InRange(Quaternion.Angle(door.DLeft.transform.rotation, Quaternion.Euler(0f, 90f, 0f)), 0f, 1f);
+        door.OnTriggerEnter(PlayerBody(gm));
+        Host.Run(1f);
+        door.OnTriggerExit(PlayerBody(gm));
+        Host.Run(0.05f);
+        door.OnTriggerEnter(PlayerBody(gm));
+        Host.Run(1f);
+        Assert.InRange(Quaternion.Angle(door.DLeft.transform.rotation, Quaternion.Euler(0f, 210f, 0f)), 0f, 1f);
     }
 
     [Theory]
