@@ -115,7 +115,7 @@ public class Container : MonoBehaviour
             seq.Append(box.transform.DORotate(new Vector3(250f, 0f, 0f), timeP1));
             seq.Join(box.transform.DOMove(targetPos, timeP1));
 
-            seq.Append(box.transform.DOJump(this.transform.position, 0.25f, 1, timeP2).OnComplete(
+            seq.Append(box.transform.DOJump(this.transform.TransformPoint(this.GetBoxPosition(xx, yy, zz)), 0.25f, 1, timeP2).OnComplete(
                 () => 
                 {
                     seq.Kill();

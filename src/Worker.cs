@@ -43,9 +43,9 @@ public class Worker : MonoBehaviour
 		}
 		else
 		{
-			// The first item sits at the root origin. Later items take the local offset of the
-			// current top item's stacking point.
-			go.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f) + this.m_Stack[this.m_Stack.Count - 1].m_StackingPoint.localPosition;
+			// The first item sits at the root origin. Later items sit at the current top item's
+			// stacking point, taken in the root's space.
+			go.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f) + this.m_StackRoot.InverseTransformPoint(this.m_Stack[this.m_Stack.Count - 1].m_StackingPoint.position);
 		}
 		
 		go.GetComponent<Stackable>().m_IsOnStack = true;

@@ -58,6 +58,10 @@ public class KitchenTests : SceneTest
         Assert.Same(boxes[0], bin.Pop());
         Assert.True(bin.IsEmpty());
         Assert.Null(bin.Pop());
+        bin.OnTriggerExit(worker.GetComponent<Collider>());
+        bin.AddBox(boxes[0], FlyingType.FLYING, 1f);
+        Host.Run(1.1f);
+        Assert.InRange(Vector3.Distance(new Vector3(0f, 1.27f, 0.45f), boxes[0].transform.localPosition), 0f, 1e-4f);
     }
 
     [Fact]
@@ -75,6 +79,13 @@ public class KitchenTests : SceneTest
         Assert.Null(worker.PopAsset());
         Assert.Same(sushi, worker.PopAsset(PlayerAssets.SUSHI1));
         Assert.True(worker.IsStackEmpty());
+        var stack = new[] { Box(), Box(), Box() };
+        foreach (GameObject box in stack)
+        {
+            box.GetComponent<Stackable>().m_StackingPoint.localPosition = Vector3.up * 0.3f;
+            worker.AddStackable(box);
+        }
+        Assert.InRange(Vector3.Distance(Vector3.up * 0.6f, stack[2].transform.localPosition), 0f, 1e-4f);
     }
 
     [Fact]
