@@ -56,13 +56,22 @@ public class CustomerNeed : MonoBehaviour
             m_Text = cv.transform.GetChild(1).gameObject.transform.GetChild(0).gameObject.transform.GetChild(0).gameObject.GetComponent<Text>();
             m_IconImage = cv.transform.GetChild(1).gameObject.transform.GetChild(0).gameObject.transform.GetChild(1).gameObject.GetComponent<Image>();
 
-            m_Text.GetComponent<Transform>().localPosition = new Vector3(0f, 50f, 0f);
-            m_IconImage.GetComponent<Transform>().localPosition = new Vector3(0f, -50f, 0f);
-
             const float interval = 90f; 
-            // This centers the entries at 90-unit spacing; with 3 orders startPos is -90, and copy
+            // This centers the entries at 90-unit spacing; with 3 orders startPos is -90, and entry
             // i lands at -90 + 90 * i.
             float startPos = -((m_OrderList.Count - 1) * interval) * 0.5f;
+
+            m_Text.GetComponent<Transform>().localPosition = new Vector3(startPos, 50f, 0f);
+            m_IconImage.GetComponent<Transform>().localPosition = new Vector3(startPos, -50f, 0f);
+
+            // The copies of an earlier Refresh leave the row, so only the first text and icon stay.
+            Transform row = m_Text.transform.parent;
+            while (row.childCount > 2)
+            {
+                GameObject old = row.GetChild(2).gameObject;
+                old.transform.SetParent(null);
+                Destroy(old);
+            }
 
             // Copies start at 1 because the existing text and icon serve the first order.
             for (int i = 1; i < m_OrderList.Count; i++)

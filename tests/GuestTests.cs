@@ -55,7 +55,9 @@ public class GuestTests : SceneTest
         var shown = Enumerable.Range(0, 3).Select(i => row.GetChild(2 * i).GetComponent<Text>().text + " x " + System.Array.IndexOf(gm.m_AssetsIconSprite, row.GetChild(2 * i + 1).GetComponent<Image>().sprite));
         Assert.Equal(guest.m_CustomerNeed.m_OrderList.Select(o => o.m_Quantity + " x " + (int)o.m_Type), shown);
         Assert.True(panel.gameObject.activeSelf);
+        Assert.Equal(new[] { -90f, 0f, 90f }, Enumerable.Range(0, 3).Select(i => row.GetChild(2 * i).localPosition.x));
         Host.Run(19f);
+        Assert.Equal(6, row.childCount);
         Assert.False(sushi.activeSelf);
         Assert.Null(gm.GetFullDrinkStation());
         Assert.False(panel.gameObject.activeSelf);
