@@ -17,22 +17,24 @@ public class SplineAnimator : MonoBehaviour
 	{
 		if (this.spline != null)
 		{
-			// Pre-wraps before the mode wrap. Only num is cast to int. With start 0, end 1 and
+			// The looping modes pre-wrap before the mode wrap; Once and PingPong wrap only the sampled
+			// time, so they stop or bounce. Only num is cast to int. With start 0, end 1 and
 			// passedTime -2.5, adding 1 × 3 gives 0.5.
-			if (this.passedTime > this.spline.end)
+			bool loops = this.wrapMode != WrapMode.Once && this.wrapMode != WrapMode.PingPong;
+			if (loops && this.passedTime > this.spline.end)
 			{
 				this.passedTime %= this.spline.end;
 			}
-			else if (this.passedTime < this.spline.start)
+			else if (loops && this.passedTime < this.spline.start)
 			{
 				float num = this.spline.start - this.passedTime;
 				this.passedTime += this.spline.end * ((int)num / this.spline.end + 1);
 			}
-			this.passedTime = this.WrapValue(this.passedTime, this.spline.start, this.spline.end, this.wrapMode);
+			float time = this.WrapValue(this.passedTime, this.spline.start, this.spline.end, this.wrapMode);
 			// offSet is added after wrapping, so the sampled parameter can fall outside [start,
 			// end].
-			base.transform.position = this.spline.GetPositionOnSpline(this.passedTime + this.offSet);
-			base.transform.rotation = this.spline.GetOrientationOnSpline(this.passedTime + this.offSet);
+			base.transform.position = this.spline.GetPositionOnSpline(time + this.offSet);
+			base.transform.rotation = this.spline.GetOrientationOnSpline(time + this.offSet);
 			// Advances after sampling, so the first frame shows the initial value.
 			this.passedTime += this.speed * Time.smoothDeltaTime;
 		}

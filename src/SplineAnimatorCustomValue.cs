@@ -18,20 +18,21 @@ public class SplineAnimatorCustomValue : MonoBehaviour
 	{
 		if (this.spline != null)
 		{
-			// Same pre-wrap as the regular animator. With start 0, end 1 and passedTime -2.5, the
-			// result is 0.5.
-			if (this.passedTime > this.spline.end)
+			// Same pre-wrap, in the looping modes only, as the regular animator. With start 0, end 1
+			// and passedTime -2.5, the result is 0.5.
+			bool loops = this.wrapMode != WrapMode.Once && this.wrapMode != WrapMode.PingPong;
+			if (loops && this.passedTime > this.spline.end)
 			{
 				this.passedTime %= this.spline.end;
 			}
-			else if (this.passedTime < this.spline.start)
+			else if (loops && this.passedTime < this.spline.start)
 			{
 				float num = this.spline.start - this.passedTime;
 				this.passedTime += this.spline.end * ((int)num / this.spline.end + 1);
 			}
-			this.passedTime = this.WrapValue(this.passedTime, this.spline.start, this.spline.end, this.wrapMode);
+			float time = this.WrapValue(this.passedTime, this.spline.start, this.spline.end, this.wrapMode);
 			// Maps custom x linearly: 0 gives 0.8, 1 gives 3.2.
-			float value = this.spline.GetCustomValueOnSpline(this.passedTime + this.offSet).x * 2.4f + 0.8f;
+			float value = this.spline.GetCustomValueOnSpline(time + this.offSet).x * 2.4f + 0.8f;
 			// Reading .material gives this renderer its own material instance, so other objects
 			// sharing the material are unaffected.
 			base.GetComponent<MeshRenderer>().material.SetFloat("_Amplitude", value);

@@ -34,6 +34,24 @@ public class SplineTests : SceneTest
         Assert.InRange(runner.passedTime, 5.51f, 5.52f);
     }
 
+    // Past the end, Once stays at the end (the first node again) and PingPong comes back from it.
+    [Theory]
+    [InlineData(WrapMode.Once, 0f, 0f)]
+    [InlineData(WrapMode.PingPong, 2f, 1.5f)]
+    public void AnimatorsStopOrBouncePastTheEnd(WrapMode mode, float z, float custom)
+    {
+        var spline = Square();
+        var regular = Add<SplineAnimator>();
+        var amplitude = Add<SplineAnimatorCustomValue>();
+        amplitude.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material(null);
+        regular.spline = amplitude.spline = spline;
+        regular.wrapMode = amplitude.wrapMode = mode;
+        regular.passedTime = amplitude.passedTime = 4.5f;
+        Play();
+        Assert.Equal(new Vector3(0f, 0f, z), regular.transform.position);
+        Assert.Equal(custom * 2.4f + 0.8f, amplitude.GetComponent<MeshRenderer>().material.GetFloat("_Amplitude"), 4);
+    }
+
     [Fact]
     public void AnimatorsMoveTurnFollowAndSetTheirOwnAmplitude()
     {
