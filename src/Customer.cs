@@ -160,7 +160,8 @@ public class Customer : MonoBehaviour {
         // This is checked once per frame, and the loop ends only on arrival.
         while (true)
         {
-            if (this.m_Agent.remainingDistance <= this.m_Agent.stoppingDistance + 0.05f)
+            // remainingDistance is stale until the new path is computed.
+            if (!this.m_Agent.pathPending && this.m_Agent.remainingDistance <= this.m_Agent.stoppingDistance + 0.05f)
             {
                 if (!m_Obstacle.enabled)
                     m_Obstacle.enabled = true;

@@ -9,6 +9,8 @@ public class LockedSpot : MonoBehaviour {
 
     public Requirement m_Requirement;
     bool m_IsUnlocked = false;
+    // Set once the price is paid, so a player who comes back during the button tween pays once.
+    bool m_IsPaid = false;
 
     public GameObject m_ObjectToUnlock;
     public Transform m_PlayerPosition;
@@ -58,7 +60,7 @@ public class LockedSpot : MonoBehaviour {
     {
         if (other.tag == "Player")
         {
-            if(!m_IsUnlocked)
+            if(!m_IsUnlocked && !m_IsPaid)
             {
                 if (GameManager.Instance.m_Player.m_Money >= m_Requirement.money)
                 {
@@ -67,6 +69,7 @@ public class LockedSpot : MonoBehaviour {
                         GameManager.Instance.m_Player.transform.position = m_PlayerPosition.position;
                     }
 
+                    m_IsPaid = true;
                     GameManager.Instance.m_Player.m_Money -= m_Requirement.money;
                     GameManager.Instance.m_MainUI.refreshMoneyText();
 

@@ -37,10 +37,11 @@ public class MoneyStack : MonoBehaviour {
         Player player = GameManager.Instance.m_Player;
         LeanTweenType easeType = LeanTweenType.easeInQuad;
 
-        // A snapshot is taken and the list cleared, so notes added during collection wait for the
-        // next pass.
+        // A snapshot is taken and the list and counter cleared, so notes added during collection
+        // stack from the bottom and wait for the next pass.
         List<GameObject> allMoney = new List<GameObject>(m_MoneyList);
         m_MoneyList.Clear();
+        m_Money = 0;
 
         for (int i = 0; i < allMoney.Count; i++)
         {
@@ -74,9 +75,6 @@ public class MoneyStack : MonoBehaviour {
             // One note is released per frame.
             yield return new WaitForEndOfFrame();
         }
-
-        // The counter is reset once all notes are dispatched, before their tweens end.
-        m_Money = 0;
     }
 
 }

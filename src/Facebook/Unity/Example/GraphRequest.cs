@@ -77,6 +77,7 @@ namespace Facebook.Unity.Example
 
             // Encode texture into PNG
             var bytes = tex.EncodeToPNG();
+            Destroy(tex);
 
             var wwwForm = new WWWForm();
             // Sent as multipart form data under the field name "image".
