@@ -47,8 +47,8 @@ public class Chef : Upgradeable
 				DOTween.To(delegate(float x)
 				{
 					this.m_ProgressImage.fillAmount = x;
-				}, 0f, 1f, 0.5f);
-				base.Invoke("changeProgressColorAndVibrate", k.MoveTime + k.ProgressFeedbackTime);
+				}, 0f, 1f, Timing.MoveTime);
+				base.Invoke("changeProgressColorAndVibrate", Timing.MoveTime + Timing.ProgressFeedbackTime);
 			}
 			// This also runs when neither receiver matched.
 			base.StartCoroutine(this.coCook());
