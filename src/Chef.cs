@@ -71,7 +71,7 @@ public class Chef : Upgradeable
 	/// <summary>
 	/// Where delivered items land: this chef's fish container.
 	/// </summary>
-	public Transform FisPosition(string tag)
+	public Transform FishPosition(string tag)
 	{
 		return this.m_FishContainer.transform;
 	}

@@ -47,7 +47,7 @@ public class OffscreenIndicator : MonoBehaviour
     /// <summary>
     /// Hiding this object also stops its Update, so the arrow stays hidden.
     /// </summary>
-    public void TunrOff()
+    public void TurnOff()
     {
         m_Arrow.gameObject.SetActive(false);
         this.gameObject.SetActive(false);

@@ -38,7 +38,7 @@ public class UITouchPad : MonoBehaviour
 				// The first touch anywhere sets the anchor and shows the pad there.
 				this.m_TouchStart = touch.position;
 				this.m_IsTouching = true;
-				this.SHow();
+				this.Show();
 			}
 		}
 		else if (this.m_IsTouching)
@@ -77,7 +77,7 @@ public class UITouchPad : MonoBehaviour
 		}
 	}
 
-	private void SHow()
+	private void Show()
 	{
 		this.m_TouchStart = new Vector2(this.m_TouchStart.x, this.m_TouchStart.y);
 		if (this.m_Front != null)

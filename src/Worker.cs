@@ -74,7 +74,7 @@ public class Worker : MonoBehaviour
 		return false;
 	}
 
-	public void UserAssets(PlayerAssets asset, int quantity)
+	public void UseAssets(PlayerAssets asset, int quantity)
 	{
 		// Removes matches bottom-up, and i-- keeps the index valid after RemoveAt. A quantity of 0
 		// or less never reaches 0 after decrementing, so every match is removed.

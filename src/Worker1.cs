@@ -109,7 +109,7 @@ public partial class Worker1 : MonoBehaviour
 			gameObject.transform.position = this.m_TargetTransform.position;
 			gameObject.transform.localScale /= 4f;
 			gameObject.AddComponent<FlyTo>();
-			gameObject.GetComponent<FlyTo>().Launch(this.m_Chef.FisPosition(gameObject.tag));
+			gameObject.GetComponent<FlyTo>().Launch(this.m_Chef.FishPosition(gameObject.tag));
 			// The last item delivered sends the worker back for more.
 			this.StartDeliverFish();
 		}

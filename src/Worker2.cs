@@ -116,7 +116,7 @@ public partial class Worker2 : MonoBehaviour
 			gameObject.transform.localScale /= 6f;
 			gameObject.AddComponent<FlyTo>();
 			// Every delivered item flies to the ALGA_TAG position, whatever its own tag.
-			gameObject.GetComponent<FlyTo>().Launch(this.m_Chef.FisPosition(GameRes.ALGA_TAG));
+			gameObject.GetComponent<FlyTo>().Launch(this.m_Chef.FishPosition(GameRes.ALGA_TAG));
 			// The last item delivered sends the worker back for more.
 			this.StartDeliverFish();
 		}
