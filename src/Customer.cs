@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -296,8 +295,7 @@ public class Customer : MonoBehaviour {
             var cate = GameManager.Instance.m_AvailableSushiIndex;
             int t = GameManager.Instance.m_AvailableSushiIndex[Random.Range(0, cate.Count)];
 
-			// The numeric string parses to the PlayerAssets value with that number.
-			PlayerAssets pla = (PlayerAssets)Enum.Parse(typeof(PlayerAssets), t.ToString());
+			PlayerAssets pla = (PlayerAssets)t;
             tempOrder.m_Type = pla;
 
             //set food quantity
@@ -330,7 +328,6 @@ public class Customer : MonoBehaviour {
     /// </summary>
     public int GetSushiNeed(PlayerAssets type)
     {
-        int a = 0;
         for (int i = 0; i < m_CustomerNeed.m_OrderList.Count; i++)
         {
             if (m_CustomerNeed.m_OrderList[i].m_Type == type)
@@ -339,6 +336,6 @@ public class Customer : MonoBehaviour {
             }
         }
 
-        return a;
+        return 0;
     }
 }

@@ -93,7 +93,7 @@ public class CustomerNeed : MonoBehaviour
 				var temp = cv.transform.GetChild(1).gameObject.transform.GetChild(0).gameObject.transform;
 
                 Text text = temp.GetChild(2 * i).gameObject.GetComponent<Text>();
-                text.GetComponent<Text>().text = "" + m_OrderList[i].m_Quantity;
+                text.text = "" + m_OrderList[i].m_Quantity;
 
                 Image image = temp.GetChild(2 * i + 1).gameObject.GetComponent<Image>();
                 Sprite spt = GameManager.Instance.m_AssetsIconSprite[(int)m_OrderList[i].m_Type];

@@ -36,7 +36,7 @@ public class LockedSpot : MonoBehaviour {
         if(!m_IsUnlocked)
         {
             m_IsUnlocked = true;
-			EventManager.TriggerEvent ("EventUnlocked", m_Event);
+			EventManager.TriggerEvent (EventUnlocked.EVENT_NAME, m_Event);
             if (m_ObjectToUnlock != null)
             {
                 m_ObjectToUnlock.SetActive(false);
@@ -52,7 +52,7 @@ public class LockedSpot : MonoBehaviour {
         // All navmesh data is cleared, then rebuilt only from the first Surface found.
         UnityEngine.AI.NavMesh.RemoveAllNavMeshData();
 
-        Surface srf = (Surface)GameObject.FindObjectOfType<Surface>();
+        Surface srf = GameObject.FindObjectOfType<Surface>();
         srf.BuildNavMesh();
     }
 

@@ -18,7 +18,7 @@ public class SplineAnimator : MonoBehaviour
 		if (this.spline != null)
 		{
 			// The looping modes pre-wrap before the mode wrap; Once and PingPong wrap only the sampled
-			// time, so they stop or bounce. Only num is cast to int. With start 0, end 1 and
+			// time, so they stop or bounce. Only beforeStart is cast to int. With start 0, end 1 and
 			// passedTime -2.5, adding 1 × 3 gives 0.5.
 			bool loops = this.wrapMode != WrapMode.Once && this.wrapMode != WrapMode.PingPong;
 			if (loops && this.passedTime > this.spline.end)
@@ -27,8 +27,8 @@ public class SplineAnimator : MonoBehaviour
 			}
 			else if (loops && this.passedTime < this.spline.start)
 			{
-				float num = this.spline.start - this.passedTime;
-				this.passedTime += this.spline.end * ((int)num / this.spline.end + 1);
+				float beforeStart = this.spline.start - this.passedTime;
+				this.passedTime += this.spline.end * ((int)beforeStart / this.spline.end + 1);
 			}
 			float time = this.WrapValue(this.passedTime, this.spline.start, this.spline.end, this.wrapMode);
 			// offSet is added after wrapping, so the sampled parameter can fall outside [start,

@@ -23,28 +23,28 @@ public class SplineAnimatorClosestPoint : MonoBehaviour
 			this.offset = this.WrapValue(this.offset, this.spline.start, this.spline.end, this.wMode);
 			base.transform.position = this.spline.GetPositionOnSpline(this.offset);
 			base.transform.rotation = this.spline.GetOrientationOnSpline(this.offset);
-			float num = this.spline.start;
-			float num2 = this.spline.end;
+			float lower = this.spline.start;
+			float upper = this.spline.end;
 			Vector3 position = this.target.position;
-			Vector3 vector = this.target.position;
-			Vector3 vector2 = this.target.position;
+			Vector3 lowerPosition = this.target.position;
+			Vector3 upperPosition = this.target.position;
 			// Each iteration moves whichever bound is farther from the target inward by diff, and
 			// the lower bound becomes the new offset. The bounds can only meet when iterations ×
 			// diff reaches end − start: a range of 1 with diff 0.01 needs 100.
 			for (int i = 0; i < this.iterations; i++)
 			{
-				vector = this.spline.GetPositionOnSpline(num);
-				vector2 = this.spline.GetPositionOnSpline(num2);
-				if ((position - vector).magnitude < (position - vector2).magnitude)
+				lowerPosition = this.spline.GetPositionOnSpline(lower);
+				upperPosition = this.spline.GetPositionOnSpline(upper);
+				if ((position - lowerPosition).magnitude < (position - upperPosition).magnitude)
 				{
-					num2 -= this.diff;
+					upper -= this.diff;
 				}
 				else
 				{
-					num += this.diff;
+					lower += this.diff;
 				}
 			}
-			this.offset = num;
+			this.offset = lower;
 		}
 	}
 

@@ -27,8 +27,8 @@ public class SplineAnimatorCustomValue : MonoBehaviour
 			}
 			else if (loops && this.passedTime < this.spline.start)
 			{
-				float num = this.spline.start - this.passedTime;
-				this.passedTime += this.spline.end * ((int)num / this.spline.end + 1);
+				float beforeStart = this.spline.start - this.passedTime;
+				this.passedTime += this.spline.end * ((int)beforeStart / this.spline.end + 1);
 			}
 			float time = this.WrapValue(this.passedTime, this.spline.start, this.spline.end, this.wrapMode);
 			// Maps custom x linearly: 0 gives 0.8, 1 gives 3.2.

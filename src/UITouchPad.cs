@@ -79,7 +79,6 @@ public class UITouchPad : MonoBehaviour
 
 	private void Show()
 	{
-		this.m_TouchStart = new Vector2(this.m_TouchStart.x, this.m_TouchStart.y);
 		if (this.m_Front != null)
 		{
 			this.m_Front.anchoredPosition = this.ScreenPointToCanvasPoint(this.m_MainCanvas, this.m_TouchStart);

@@ -16,7 +16,7 @@ public class UpgradeSpot : MonoBehaviour
 	private void Start()
 	{
 		this.m_OriginalPos = this.m_Button.localPosition;
-		if (this.m_Requirement.m_Amount > +0 && !GameManager.IsObjectiveDone(this.m_Requirement.m_Quest, this.m_Requirement.m_Chef))
+		if (this.m_Requirement.m_Amount > 0 && !GameManager.IsObjectiveDone(this.m_Requirement.m_Quest, this.m_Requirement.m_Chef))
 		{
 			this.m_IsUnlocked = false;
 		}
@@ -98,13 +98,13 @@ public class UpgradeSpot : MonoBehaviour
 		{
 			return;
 		}
-		if (this.m_Requirement.m_Amount > +0 && GameManager.IsObjectiveDone(this.m_Requirement.m_Quest, this.m_Requirement.m_Chef))
+		if (this.m_Requirement.m_Amount > 0 && GameManager.IsObjectiveDone(this.m_Requirement.m_Quest, this.m_Requirement.m_Chef))
 		{
 			this.Unlock();
 			return;
 		}
 		// An amount of zero means there is no goal, so any player entry unlocks.
-		if (this.m_Requirement.m_Amount == +0)
+		if (this.m_Requirement.m_Amount == 0)
 		{
 			this.Unlock();
 		}

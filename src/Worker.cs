@@ -45,7 +45,7 @@ public class Worker : MonoBehaviour
 		{
 			// The first item sits at the root origin. Later items sit at the current top item's
 			// stacking point, taken in the root's space.
-			go.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f) + this.m_StackRoot.InverseTransformPoint(this.m_Stack[this.m_Stack.Count - 1].m_StackingPoint.position);
+			go.transform.localPosition = this.m_StackRoot.InverseTransformPoint(this.m_Stack[this.m_Stack.Count - 1].m_StackingPoint.position);
 		}
 		
 		go.GetComponent<Stackable>().m_IsOnStack = true;
@@ -62,7 +62,7 @@ public class Worker : MonoBehaviour
 		// and 2 needs three.
 		for (int i = 0; i < this.m_Stack.Count; i++)
 		{
-			if (!(this.m_Stack[i].m_Type != asset))
+			if (this.m_Stack[i].m_Type == asset)
 			{
 				if (quantity == 0)
 				{

@@ -105,11 +105,11 @@ public partial class Worker1 : MonoBehaviour
 		}
 		if (this.m_State == Worker1State.DeliveringFish && !this.m_Worker.IsStackEmpty() && Vector3.Distance(base.transform.position, this.m_TargetTransform.position) <= 0.5f)
 		{
-			GameObject gameObject = this.m_Worker.PopAsset().gameObject;
-			gameObject.transform.position = this.m_TargetTransform.position;
-			gameObject.transform.localScale /= 4f;
-			gameObject.AddComponent<FlyTo>();
-			gameObject.GetComponent<FlyTo>().Launch(this.m_Chef.FishPosition(gameObject.tag));
+			GameObject item = this.m_Worker.PopAsset();
+			item.transform.position = this.m_TargetTransform.position;
+			item.transform.localScale /= 4f;
+			item.AddComponent<FlyTo>();
+			item.GetComponent<FlyTo>().Launch(this.m_Chef.FishPosition(item.tag));
 			// The last item delivered sends the worker back for more.
 			this.StartDeliverFish();
 		}

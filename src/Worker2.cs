@@ -111,12 +111,12 @@ public partial class Worker2 : MonoBehaviour
 		}
 		if (this.m_State == Worker2State.DeliveringSushi && !this.m_Worker.IsStackEmpty() && Vector3.Distance(base.transform.position, this.m_TargetTransform.position) <= 0.5f)
 		{
-			GameObject gameObject = this.m_Worker.PopAsset().gameObject;
-			gameObject.transform.position = this.m_TargetTransform.position;
-			gameObject.transform.localScale /= 6f;
-			gameObject.AddComponent<FlyTo>();
+			GameObject item = this.m_Worker.PopAsset();
+			item.transform.position = this.m_TargetTransform.position;
+			item.transform.localScale /= 6f;
+			item.AddComponent<FlyTo>();
 			// Every delivered item flies to the ALGA_TAG position, whatever its own tag.
-			gameObject.GetComponent<FlyTo>().Launch(this.m_Chef.FishPosition(GameRes.ALGA_TAG));
+			item.GetComponent<FlyTo>().Launch(this.m_Chef.FishPosition(GameRes.ALGA_TAG));
 			// The last item delivered sends the worker back for more.
 			this.StartDeliverFish();
 		}
